@@ -1,0 +1,45 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+using NXOpen;
+using NXOpen.Utilities;
+
+using Bralatro.Snx.Automation.Features;
+
+namespace Bralatro.Snx.Automation
+{
+  public partial class FeatureBase : IDisposable
+  {
+    unsafe internal CFeatureItf* m_pNativeFeature;
+
+    unsafe internal FeatureBase(CFeatureItf* pNativeFeature)
+    {
+      m_pNativeFeature = pNativeFeature;
+    }
+
+
+    [HandleProcessCorruptedStateExceptions]
+    protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool explicitDisposing)
+    {
+      // Dispose() passes true and goes to DestroyNative. False selects FinalizeNative, the path
+      // for finalization.
+      if (explicitDisposing)
+      {
+          DestroyNative();
+      }
+      else
+      {
+          FinalizeNative();
+      }
+    }
+
+    public void Dispose()
+    {
+      Dispose(true);
+      // This runs only after Dispose(true) returns, so if that throws, the object stays
+      // finalizable.
+      GC.SuppressFinalize(this);
+    }
+  }
+} // namespace

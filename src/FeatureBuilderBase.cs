@@ -1,0 +1,41 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+using Bralatro.Snx.Automation.Features;
+
+namespace Bralatro.Snx.Automation
+{
+  public abstract partial class FeatureBuilderBase : IDisposable
+  {
+    unsafe private CFeatureBuilderItf* m_pNativeInstance;
+
+    unsafe internal FeatureBuilderBase(CFeatureBuilderItf* pNativeInstance)
+    {
+      m_pNativeInstance = pNativeInstance;
+    }
+
+    [HandleProcessCorruptedStateExceptions]
+    protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool explicitDisposing)
+    {
+      // Explicit disposal calls DestroyNative. False means the finalization path, which calls
+      // FinalizeNative instead.
+      if (explicitDisposing)
+      {
+          DestroyNative();
+      }
+      else
+      {
+          FinalizeNative();
+      }
+    }
+
+    public void Dispose()
+    {
+      Dispose(true);
+      // This is reached only once Dispose(true) returns; a throw there leaves finalization
+      // enabled.
+      GC.SuppressFinalize(this);
+    }
+  }
+} // namespace

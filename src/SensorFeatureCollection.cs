@@ -1,0 +1,50 @@
+using System;
+using Bralatro.Snx.Automation.Exceptions;
+using Bralatro.Snx.Automation.Features;
+using Bralatro.Snx.Automation.Types;
+
+namespace Bralatro.Snx.Automation
+{
+    public partial class SensorFeatureCollection : IDisposable
+    {
+        /// <summary>
+        /// Back-reference to the owning feature collection.
+        /// </summary>
+        private FeatureCollection m_FeatureCollection;
+
+        /// <summary>
+        /// Native handle, freed by DestroyNative or FinalizeNative depending on how disposal was
+        /// reached.
+        /// </summary>
+        internal unsafe CSensorFeatureCollectionItf* m_pNativeInstance;
+
+        /// <summary>
+        /// Protected disposing and finalisation method
+        /// </summary>
+        /// <param name="disposing"> If true, this method has been called  by user. If false, this method has been called by Finalize</param>
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose(bool disposing)
+        {
+            // Explicit disposal destroys the native object; the finalizer path calls
+            // FinalizeNative.
+            if (disposing)
+            {
+                DestroyNative();
+            }
+            else
+            {
+                FinalizeNative();
+            }
+        }
+
+        /// <summary>
+        /// Destroy this object
+        /// </summary>
+        public void Dispose()
+        {
+            Dispose(true);
+            // Keeps the finalizer from releasing the handle again after DestroyNative.
+            GC.SuppressFinalize(this);
+        }
+    }
+}
