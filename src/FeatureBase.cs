@@ -41,5 +41,21 @@ namespace Bralatro.Snx.Automation
       // finalizable.
       GC.SuppressFinalize(this);
     }
+
+    ~FeatureBase()
+    {
+      Dispose(false);
+    }
+
+    private unsafe void DestroyNative()
+    {
+      NativeCore.Release(m_pNativeFeature);
+      m_pNativeFeature = null;
+    }
+
+    private void FinalizeNative()
+    {
+      DestroyNative();
+    }
   }
 } // namespace

@@ -37,5 +37,21 @@ namespace Bralatro.Snx.Automation
       // enabled.
       GC.SuppressFinalize(this);
     }
+
+    ~FeatureBuilderBase()
+    {
+      Dispose(false);
+    }
+
+    private unsafe void DestroyNative()
+    {
+      NativeCore.Release(m_pNativeInstance);
+      m_pNativeInstance = null;
+    }
+
+    private void FinalizeNative()
+    {
+      DestroyNative();
+    }
   }
 } // namespace

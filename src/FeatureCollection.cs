@@ -24,6 +24,19 @@ namespace Bralatro.Snx.Automation
         internal unsafe CFeatureCollectionItf* m_pNativeInstance;
 
         /// <summary>
+        /// Builds the three sub-collections, each over its own native object from the native
+        /// collection, which that sub-collection then owns.
+        /// </summary>
+        internal unsafe FeatureCollection(Session session, CFeatureCollectionItf* pNativeInstance)
+        {
+            m_Session = session;
+            m_pNativeInstance = pNativeInstance;
+            m_OpticalProperties = new OpticalPropertiesFeatureCollection(this, pNativeInstance->GetOpticalProperties());
+            m_Simulations = new SimulationFeatureCollection(this, pNativeInstance->GetSimulations());
+            m_Sensors = new SensorFeatureCollection(this, pNativeInstance->GetSensors());
+        }
+
+        /// <summary>
         /// Get the collection of optical properties defined in Speos NX
         /// </summary>
         /// <returns>OpticalPropertiesFeatureCollection object that represents the collection</returns>

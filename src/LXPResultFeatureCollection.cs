@@ -20,6 +20,12 @@ namespace Bralatro.Snx.Automation
         /// </summary>
         internal unsafe CLXPResultFeatureCollectionItf* m_pNativeInstance;
 
+        internal unsafe LXPResultFeatureCollection(ResultFeatureCollection resultCollection, CLXPResultFeatureCollectionItf* pNativeInstance)
+        {
+            m_ResultCollection = resultCollection;
+            m_pNativeInstance = pNativeInstance;
+        }
+
         /// <summary>
         /// Protected disposing and finalisation method
         /// </summary>

@@ -20,6 +20,17 @@ namespace Bralatro.Snx.Automation
         internal unsafe CResultFeatureCollectionItf* m_pNativeInstance;
 
         /// <summary>
+        /// Builds the LXP results over the native results' LXP collection, which the native
+        /// results own.
+        /// </summary>
+        internal unsafe ResultFeatureCollection(SimulationFeature owningSimulation, CResultFeatureCollectionItf* pNativeInstance)
+        {
+            m_OwningSimulation = owningSimulation;
+            m_pNativeInstance = pNativeInstance;
+            m_LXPResults = new LXPResultFeatureCollection(this, pNativeInstance->GetLXPResults());
+        }
+
+        /// <summary>
         /// Get the collection of LXP results defined in Speos NX
         /// </summary>
         /// <returns>LXPResultFeatureCollection object that represents the collection</returns>
@@ -59,6 +70,31 @@ namespace Bralatro.Snx.Automation
             Dispose(true);
             // Keeps the finalizer from releasing the native collection a second time.
             GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Finalizer, reached when this object is dropped without Dispose
+        /// </summary>
+        ~ResultFeatureCollection()
+        {
+            Dispose(false);
+        }
+
+        /// <summary>
+        /// Release the native collection through the native core, once
+        /// </summary>
+        private unsafe void DestroyNative()
+        {
+            NativeCore.Release(m_pNativeInstance);
+            m_pNativeInstance = null;
+        }
+
+        /// <summary>
+        /// Finalizer path: releases the native collection as DestroyNative does
+        /// </summary>
+        private void FinalizeNative()
+        {
+            DestroyNative();
         }
     }
 }

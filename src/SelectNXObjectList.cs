@@ -1,5 +1,6 @@
 using System;
 using Bralatro.Snx.Automation.Exceptions;
+using Bralatro.Snx.Automation.Features;
 using Bralatro.Snx.Automation.Types;
 
 namespace Bralatro.Snx.Automation
@@ -43,6 +44,31 @@ namespace Bralatro.Snx.Automation
             Dispose(true);
             // Keeps the finalizer from releasing the list again.
             GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Finalizer, reached when this object is dropped without Dispose
+        /// </summary>
+        ~SelectNXObjectList()
+        {
+            Dispose(false);
+        }
+
+        /// <summary>
+        /// Release the native list through the native core, once
+        /// </summary>
+        private unsafe void DestroyNative()
+        {
+            NativeCore.Release(m_pNativeType);
+            m_pNativeType = null;
+        }
+
+        /// <summary>
+        /// Finalizer path: releases the native list as DestroyNative does
+        /// </summary>
+        private void FinalizeNative()
+        {
+            DestroyNative();
         }
     }
 }

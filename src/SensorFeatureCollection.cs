@@ -18,6 +18,12 @@ namespace Bralatro.Snx.Automation
         /// </summary>
         internal unsafe CSensorFeatureCollectionItf* m_pNativeInstance;
 
+        internal unsafe SensorFeatureCollection(FeatureCollection featureCollection, CSensorFeatureCollectionItf* pNativeInstance)
+        {
+            m_FeatureCollection = featureCollection;
+            m_pNativeInstance = pNativeInstance;
+        }
+
         /// <summary>
         /// Protected disposing and finalisation method
         /// </summary>
@@ -45,6 +51,31 @@ namespace Bralatro.Snx.Automation
             Dispose(true);
             // Keeps the finalizer from releasing the handle again after DestroyNative.
             GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Finalizer, reached when this object is dropped without Dispose
+        /// </summary>
+        ~SensorFeatureCollection()
+        {
+            Dispose(false);
+        }
+
+        /// <summary>
+        /// Release the native collection through the native core, once
+        /// </summary>
+        private unsafe void DestroyNative()
+        {
+            NativeCore.Release(m_pNativeInstance);
+            m_pNativeInstance = null;
+        }
+
+        /// <summary>
+        /// Finalizer path: releases the native collection as DestroyNative does
+        /// </summary>
+        private void FinalizeNative()
+        {
+            DestroyNative();
         }
     }
 }

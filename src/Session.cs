@@ -24,6 +24,15 @@ namespace Bralatro.Snx.Automation
         internal unsafe CSessionItf* m_pNativeSession;
 
         /// <summary>
+        /// Takes the native session from the native core and builds its feature collection
+        /// </summary>
+        private unsafe Session()
+        {
+            m_pNativeSession = NativeCore.CreateSession();
+            m_FeatureCollection = new FeatureCollection(this, m_pNativeSession->GetFeatures());
+        }
+
+        /// <summary>
         ///  This function get a instance of SpeosNX session
         /// </summary>
         /// <returns> A Session instance</returns>
@@ -80,6 +89,31 @@ namespace Bralatro.Snx.Automation
             // Native cleanup has already run, so the finalizer is suppressed to keep it from
             // releasing the handle a second time.
             GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Finalizer, reached when this object is dropped without Dispose
+        /// </summary>
+        ~Session()
+        {
+            Dispose(false);
+        }
+
+        /// <summary>
+        /// Release the native session through the native core, once
+        /// </summary>
+        private unsafe void DestroyNative()
+        {
+            NativeCore.Release(m_pNativeSession);
+            m_pNativeSession = null;
+        }
+
+        /// <summary>
+        /// Finalizer path: releases the native session as DestroyNative does
+        /// </summary>
+        private void FinalizeNative()
+        {
+            DestroyNative();
         }
     }
 }

@@ -18,6 +18,23 @@ namespace Bralatro.Snx.Automation
         /// </summary>
         internal unsafe CSimulationFeatureCollectionItf* m_pNativeInstance;
 
+        internal unsafe SimulationFeatureCollection(FeatureCollection featureCollection, CSimulationFeatureCollectionItf* pNativeInstance)
+        {
+            m_FeatureCollection = featureCollection;
+            m_pNativeInstance = pNativeInstance;
+        }
+
+        /// <summary>
+        /// Find the simulation of the given name in the open part
+        /// </summary>
+        /// <param name="name">Name of the simulation</param>
+        /// <returns>SimulationFeature object, or null where the part has no simulation of that name</returns>
+        public unsafe SimulationFeature FindFeature(string name)
+        {
+            CFeatureItf* pNativeFeature = m_pNativeInstance->FindFeature(name);
+            return pNativeFeature == null ? null : new SimulationFeature(pNativeFeature);
+        }
+
         /// <summary>
         /// Protected disposing and finalisation method
         /// </summary>
@@ -45,6 +62,31 @@ namespace Bralatro.Snx.Automation
             Dispose(true);
             // Keeps the finalizer from releasing the handle again after DestroyNative.
             GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Finalizer, reached when this object is dropped without Dispose
+        /// </summary>
+        ~SimulationFeatureCollection()
+        {
+            Dispose(false);
+        }
+
+        /// <summary>
+        /// Release the native collection through the native core, once
+        /// </summary>
+        private unsafe void DestroyNative()
+        {
+            NativeCore.Release(m_pNativeInstance);
+            m_pNativeInstance = null;
+        }
+
+        /// <summary>
+        /// Finalizer path: releases the native collection as DestroyNative does
+        /// </summary>
+        private void FinalizeNative()
+        {
+            DestroyNative();
         }
 
     }

@@ -51,5 +51,30 @@ namespace Bralatro.Snx.Automation
             // Keeps the finalizer from releasing the data again.
             GC.SuppressFinalize(this);
         }
+
+        /// <summary>
+        /// Finalizer, reached when this object is dropped without Dispose
+        /// </summary>
+        ~VolumeOpticalProperties()
+        {
+            Dispose(false);
+        }
+
+        /// <summary>
+        /// Release the native data through the native core, once
+        /// </summary>
+        private unsafe void DestroyNative()
+        {
+            NativeCore.Release(m_pNativeData);
+            m_pNativeData = null;
+        }
+
+        /// <summary>
+        /// Finalizer path: releases the native data as DestroyNative does
+        /// </summary>
+        private void FinalizeNative()
+        {
+            DestroyNative();
+        }
     }
 }
