@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.ExceptionServices;
-using System.Runtime.InteropServices;
 
 using NXOpen;
 using NXOpen.Utilities;
@@ -20,7 +19,7 @@ namespace Bralatro.Snx.Automation
 
 
     [HandleProcessCorruptedStateExceptions]
-    protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool explicitDisposing)
+    protected virtual void Dispose(bool explicitDisposing)
     {
       // Dispose() passes true and goes to DestroyNative. False selects FinalizeNative, the path
       // for finalization.

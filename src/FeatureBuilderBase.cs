@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.ExceptionServices;
-using System.Runtime.InteropServices;
 
 using Bralatro.Snx.Automation.Features;
 
@@ -16,7 +15,7 @@ namespace Bralatro.Snx.Automation
     }
 
     [HandleProcessCorruptedStateExceptions]
-    protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool explicitDisposing)
+    protected virtual void Dispose(bool explicitDisposing)
     {
       // Explicit disposal calls DestroyNative. False means the finalization path, which calls
       // FinalizeNative instead.
